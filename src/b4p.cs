@@ -107,13 +107,13 @@ namespace Dbasic
 				dateFormat="MM/dd/yyyy";
 				timeFormat="HH:mm";
 				tdRunning=Thread.CurrentThread;
-				// CodeBase is a URI-like string. Removing the six characters of "file:\\" leaves a
-				// plain directory path for building file paths.
+				// CodeBase is a URI-like string. Removing "file:" and any backslash after it leaves a
+				// plain directory path: "file:\C:\dir" on Windows, "file:/dir" under Mono.
 				b4pdir=Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 				cPPC="true";
-				if(b4pdir.StartsWith("file:\\"))
+				if(b4pdir.StartsWith("file:"))
 				{
-					b4pdir=b4pdir.Remove(0,6);
+					b4pdir=b4pdir.Remove(0,5).TrimStart('\\');
 					// A "file:" code base on a non-CE platform means a desktop run. cPPC then
 					// stays "false" and full-screen mode is not requested.
 					if(Environment.OSVersion.Platform!=PlatformID.WinCE)
@@ -805,11 +805,11 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 		{
 			try
 			{
-				// The first character is removed from the entry before it is resolved against the
-				// program folder. Folders are deleted recursively.
+				// A file's "#" is removed from the entry before it is resolved against the program
+				// folder. Folders are deleted recursively.
 				if(_darr[CInt(CDbl(var_counter))].ToString()[0].ToString(CultureInfo.InvariantCulture)!="#")
 				{
-					Directory.Delete(Path.Combine(b4pdir,_darr[CInt(CDbl(var_counter))].ToString().Remove(0,1)),bool.Parse("true".ToLower(CultureInfo.InvariantCulture)));
+					Directory.Delete(Path.Combine(b4pdir,_darr[CInt(CDbl(var_counter))].ToString()),bool.Parse("true".ToLower(CultureInfo.InvariantCulture)));
 					// The selection is reset to the first entry because the old index may no
 					// longer exist after the listing is re-read.
 					var_counter="0";
