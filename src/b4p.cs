@@ -1520,8 +1520,9 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 				{
 				_destructor("190","200","50","60");
 				}
-				// The header always shows the last part of the current folder path.
-				_txtlabel.Text=_fullname(_hist[CInt(_hist.Count-1)].ToString());
+				// The header always shows the last part of the current folder path, without the
+				// backslash that ends every path in _hist; at the root it is empty.
+				_txtlabel.Text=_fullname("\\"+_hist[CInt(_hist.Count-1)].ToString().TrimEnd('\\'));
 				return "";
 			}
 			catch(Exception e)
