@@ -54,6 +54,15 @@ class Window : IDisposable
 	{
 		return (string)typeof(b4p).GetField(name,BindingFlags.NonPublic|BindingFlags.Instance).GetValue(Program);
 	}
+	/// <summary>
+	/// The colour the window shows at x, y.
+	/// </summary>
+	public System.Drawing.Color Pixel(int x,int y)
+	{
+		System.Drawing.Bitmap shown=new System.Drawing.Bitmap(Form.ClientSize.Width,Form.ClientSize.Height);
+		Do(delegate() { Form.DrawToBitmap(shown,new System.Drawing.Rectangle(0,0,shown.Width,shown.Height)); });
+		return shown.GetPixel(x,y);
+	}
 	public void Tap(int x,int y)
 	{
 		Swipe(x,y,x,y);
@@ -145,6 +154,8 @@ class Window : IDisposable
 	}
 	public void Dispose()
 	{
+		foreach(Form dialog in OpenForms().Where(f => f.GetType().Name=="MessageBoxForm"))
+			dialog.BeginInvoke((Action)dialog.Close);
 		if(thread.IsAlive && Form!=null)
 			Form.BeginInvoke((Action)delegate() { Form.Close(); });
 		thread.Join(10000);
