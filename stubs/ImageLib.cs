@@ -16,11 +16,17 @@ namespace ImageLib
 		}
 		public int X
 		{
-			set { Value.X=value; }
+			set
+			{
+				Value.X=value;
+			}
 		}
 		public int Y
 		{
-			set { Value.Y=value; }
+			set
+			{
+				Value.Y=value;
+			}
 		}
 		public bool IntersectsWith(System.Drawing.Rectangle rect)
 		{

@@ -103,25 +103,25 @@ public class MenuTests
 			window.Click("_menu");
 			Assert.StartsWith("Basic4ppc: An error occurred on sub _cactive.",window.Answer(window.MenuRow(5),"Yes"));
 			window.Tap(60,250);
+			// Copies the selected entry, opens dst (cell 0) and pastes into it.
+			Action copyIntoDst=delegate()
+			{
+				window.Click("_menu");
+				window.Do(window.MenuRow(4));
+				window.TapCell(0);
+				window.TapCell(0);
+				window.Click("_menu");
+				window.Do(window.MenuRow(5));
+			};
 			window.Open(folder.Path);
 			window.TapCell(1);
-			window.Click("_menu");
-			window.Do(window.MenuRow(4));
-			window.TapCell(0);
-			window.TapCell(0);
-			window.Click("_menu");
-			window.Do(window.MenuRow(5));
+			copyIntoDst();
 			Assert.Equal("src/in.txt",File.ReadAllText(folder.In("dst/src/in.txt")));
 			Assert.Equal("src/deep/d.txt",File.ReadAllText(folder.In("dst/src/deep/d.txt")));
 			Assert.Equal(new string[]{folder.Entry("dst/src/")},window.Listing.Cast<string>());
 			window.Swipe(62,250,62,149);
 			window.TapCell(2);
-			window.Click("_menu");
-			window.Do(window.MenuRow(4));
-			window.TapCell(0);
-			window.TapCell(0);
-			window.Click("_menu");
-			window.Do(window.MenuRow(5));
+			copyIntoDst();
 			Assert.Equal("a.txt",File.ReadAllText(folder.In("dst/a.txt")));
 			Assert.Equal(new string[]{folder.Entry("dst/src/"),folder.Entry("dst/a.txt")},window.Listing.Cast<string>());
 		}
