@@ -114,7 +114,7 @@ public class BrowseTests
 		{
 			window.Open(folder.Path);
 			window.TapCell(5);
-			Assert.StartsWith("Basic4ppc: An error occurred on sub _mup_click.",window.Answer(window.ClickAction("_mup"),"Yes"));
+			Assert.StartsWith("An error occurred on sub _mup_click.",window.Answer(window.ClickAction("_mup"),"Yes"));
 			window.TapCell(0);
 			Assert.Equal("a.txt",window.Header);
 		}

@@ -80,7 +80,7 @@ public class MenuTests
 			window.Open(folder.Path);
 			window.TapCell(1);
 			window.Click("_menu");
-			Assert.StartsWith(": Удалить файл",window.Answer(window.MenuRow(3),"No"));
+			Assert.StartsWith("Удалить файл",window.Answer(window.MenuRow(3),"No"));
 			Assert.True(File.Exists(folder.In("a.txt")));
 			Assert.Equal(2,window.Listing.Count);
 			window.Answer(window.MenuRow(3),"Yes");
@@ -88,7 +88,7 @@ public class MenuTests
 			Assert.Equal(new string[]{folder.Entry("sub/")},window.Listing.Cast<string>());
 			window.TapCell(0);
 			window.Click("_menu");
-			Assert.StartsWith(": Удалить папку",window.Answer(window.MenuRow(3),"Yes"));
+			Assert.StartsWith("Удалить папку",window.Answer(window.MenuRow(3),"Yes"));
 			Assert.False(Directory.Exists(folder.In("sub")));
 			Assert.Empty(window.Listing);
 		}
@@ -101,7 +101,7 @@ public class MenuTests
 		using(Window window=new Window())
 		{
 			window.Click("_menu");
-			Assert.StartsWith("Basic4ppc: An error occurred on sub _cactive.",window.Answer(window.MenuRow(5),"Yes"));
+			Assert.StartsWith("An error occurred on sub _cactive.",window.Answer(window.MenuRow(5),"Yes"));
 			window.Tap(60,250);
 			// Copies the selected entry, opens dst (cell 0) and pastes into it.
 			Action copyIntoDst=delegate()

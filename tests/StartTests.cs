@@ -33,7 +33,7 @@ public class StartTests
 		{
 			using(Window window=new Window(false))
 			{
-				Assert.StartsWith("Basic4ppc: An error occurred on sub _init.",window.AnswerDialog("No"));
+				Assert.StartsWith("An error occurred on sub _init.",window.AnswerDialog("No"));
 				window.WaitShown();
 				Assert.Contains("\\tmp",window.Listing.Cast<string>());
 			}

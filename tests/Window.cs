@@ -131,7 +131,7 @@ class Window : IDisposable
 	}
 	/// <summary>
 	/// Runs the action, answers the dialog it shows with the button given, and returns the
-	/// dialog's caption and message.
+	/// dialog's message.
 	/// </summary>
 	public string Answer(Action action,string button)
 	{
@@ -146,7 +146,7 @@ class Window : IDisposable
 		string message=(string)dialog.GetType().GetField("msgbox_text",BindingFlags.NonPublic|BindingFlags.Instance).GetValue(dialog);
 		dialog.Invoke((Action)delegate() { dialog.Controls.OfType<Button>().First(b => b.Text==button).PerformClick(); });
 		Poll(delegate() { return dialog.Visible?null:dialog; });
-		return dialog.Text+": "+message;
+		return message;
 	}
 	public bool Ended(int milliseconds)
 	{
