@@ -531,7 +531,7 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("190")),CInt(
 				{
 					var_folder=((string[])var_temp)[CInt(CDbl(var_if))];
 					
-					var_path="\r\n"+var_folder;
+					var_path=var_path+"\r\n"+var_folder;
 				}
 				return var_path;
 			}
@@ -838,6 +838,7 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 					}
 				_hist.RemoveAt(CInt(_hist.Count-1));
 				_getfd("0","0");
+				var_pointer="0";
 				_blimg(var_pointer);
 				return "";
 			}
@@ -1013,9 +1014,8 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 					}
 				_hist.RemoveAt(CInt(_hist.Count-1));
 				_getfd("0","0");
-				// Here the page index is not reset before redrawing, so _blimg uses the current
-				// var_pointer against the parent folder's listing.
-				var_fpointer="0";
+				// The page index is reset so the parent folder starts at its first page.
+				var_pointer="0";
 				_blimg(var_pointer);
 				_form1.Refresh();
 				return "";
@@ -1577,9 +1577,9 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 		{
 			try
 			{
-				// The page advances only while the last index is past the pointer. With 20
-				// entries, pointer 0 moves to 16.
-				if(_darr.Count-1 <= CDbl(var_pointer)){
+				// The page advances only while the last index is past the page shown. With 20
+				// entries, pointer 0 moves to 16, and 16 stays.
+				if(_darr.Count-1 < CDbl(var_pointer)+CDbl(var_numbuttons)){
 					return "";
 					}
 				var_pointer=(CDbl(var_pointer)+CDbl(var_numbuttons)).ToString(CultureInfo.InvariantCulture);

@@ -56,6 +56,9 @@ public class BrowseTests
 			Assert.Equal("file16.txt",window.Header);
 			window.TapCell(3);
 			Assert.Equal("file19.txt",window.Header);
+			window.Click("_bforward");
+			window.TapCell(0);
+			Assert.Equal("file16.txt",window.Header);
 			window.Swipe(20,240,121,240);
 			window.TapCell(0);
 			Assert.Equal("file00.txt",window.Header);

@@ -31,15 +31,18 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void RowOneGoesToTheParentFolder()
+	public void RowOneGoesToTheParentFolderAtItsFirstPage()
 	{
-		using(TestFolder folder=new TestFolder("sub/"))
+		using(TestFolder folder=new TestFolder(new string[]{"sub/"}.Concat(Enumerable.Range(0,17).Select(i => "sub/"+i+".txt")).ToArray()))
 		using(Window window=new Window())
 		{
 			window.Open(folder.In("sub"));
+			window.Click("_bforward");
 			window.Click("_menu");
 			window.Do(window.MenuRow(1));
 			Assert.Equal(new string[]{folder.Entry("sub/")},window.Listing.Cast<string>());
+			window.TapCell(0);
+			Assert.Equal("sub",window.Header);
 		}
 	}
 
