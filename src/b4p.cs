@@ -62,13 +62,13 @@ namespace Dbasic
 		/// next tap on it opens the item.
 		/// </summary>
 		object var_folderfocused=null;
-		/// <summary>
-		/// Index in _darr of the first icon on the page shown. It moves in steps of var_numbuttons.
-		/// </summary>
 		string var_fpointer="";
 		string var_numbuttons="";
 		string var_selection="";
 		string var_root="";
+		/// <summary>
+		/// Index in _darr of the first icon on the page shown. It moves in steps of var_numbuttons.
+		/// </summary>
 		string var_pointer="";
 		string var_lr="";
 		object var_hpath=null;
