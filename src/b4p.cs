@@ -903,7 +903,7 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("0")),CInt((C
 			}
 		}
 		/// <summary>
-		/// The control row is drawn with the Menu_Button image (index 10 in _buttons) at the left
+		/// The control row is drawn with the ArrowL image (index 10 in _buttons) at the left
 		/// end of the bottom row.
 		/// </summary>
 		private string _controlline() // Панель меню
