@@ -574,9 +574,8 @@ htControls.Remove("_rect"); _rect=new ImageLib.Rectangle(CInt(CDbl("120")),CInt(
 				if(_darr[CInt(CDbl(var_counter))].ToString()[0].ToString(CultureInfo.InvariantCulture)=="#"){
 					var_mbox=CStr((int)MessageBox.Show("Удалить файл\r\n"+_darr[CInt(CDbl(var_counter))].ToString().Remove(0,1)+"?","",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1));
 					}
-				// 6 is the numeric value of DialogResult.Yes. Any other answer leaves the menu
-				// open and returns.
-				if(CompareEqual(var_mbox,"6")){
+				// Any other answer than Yes leaves the menu open and returns.
+				if(CompareEqual(var_mbox,CStr((int)DialogResult.Yes))){
 					_del();
 					_mpaneldestroy();
 					}
